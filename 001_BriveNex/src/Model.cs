@@ -115,6 +115,7 @@ namespace BriveNex
             }
 
             PrinterCommunication pcom = new PrinterCommunication(xconf._SETTING_XML_PRINTER_PORT, xconf._SETTING_XML_PRINTER_BAUDRATE);
+            string log_printer_communication = xconf._SETTING_XML_LOG_PRINTER_COMMUNICATION;
             xconf = null;
 
             // Wipes reports left over from an earlier run so only this download is sorted; a
@@ -144,6 +145,8 @@ namespace BriveNex
             try
             {
                 bool r = false;
+
+                pcom.EnableLog(Convert.ToBoolean(log_printer_communication));
 
                 if (period_pending)
                 {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -15,7 +16,24 @@ namespace BriveNex.Tests
         {
             Model model = new Model();
             Directory.Delete(model.FolderMyDocuments, true);
+            string printer = Environment.GetEnvironmentVariable("MIVOLIX_STUB_DIR");
+            if (Directory.Exists(printer)) { Directory.Delete(printer, true); }
             return new Model();
+        }
+
+        public static void SaveSettings(string port, bool custom_periods, bool log_printer)
+        {
+            XmlConfig config = new XmlConfig();
+            config.Load();
+            config._SETTING_XML_PRINTER_PORT = port;
+            config._SETTING_XML_DOWNLOAD_CUSTOMS_PERIODS = custom_periods.ToString();
+            config._SETTING_XML_LOG_PRINTER_COMMUNICATION = log_printer.ToString();
+            config.Save();
+        }
+
+        public static string PrinterFile(string name)
+        {
+            return Path.Combine(Environment.GetEnvironmentVariable("MIVOLIX_STUB_DIR"), name);
         }
 
         /// <summary>
