@@ -483,7 +483,7 @@ namespace BriveNex
                 Exception ex = new Exception(str_error);
                 throw ex;
             }
-            if (result.Contains("PYTHON-PRESENTAR-ERROR"))
+            if (result.Contains("PYTHON-WSAALOGIN-ERROR"))
             {
                 str_error = "Error 1320: Al ejecutar login wsaa: Contiene texto 'PYTHON-WSAALOGIN-ERROR'" +
                     "Detalles: " + result;

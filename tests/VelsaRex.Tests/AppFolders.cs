@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -29,6 +30,29 @@ namespace BriveNex.Tests
             config._SETTING_XML_DOWNLOAD_CUSTOMS_PERIODS = custom_periods.ToString();
             config._SETTING_XML_LOG_PRINTER_COMMUNICATION = log_printer.ToString();
             config.Save();
+        }
+
+        /// <summary>
+        /// Makes a private key and a self-signed certificate with openssl and registers them for
+        /// the CUIT through the settings panel.
+        /// </summary>
+        public static void FillCuit(UserControlConfig panel, string cuit)
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "claves");
+            Directory.CreateDirectory(folder);
+            string key = Path.Combine(folder, cuit + ".key");
+            string certificate = Path.Combine(folder, cuit + ".crt");
+            using (Process openssl = Process.Start(new ProcessStartInfo("/usr/bin/openssl",
+                "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=" + cuit + " -keyout " + key + " -out " + certificate) { UseShellExecute = false, RedirectStandardError = true }))
+            {
+                openssl.StandardError.ReadToEnd();
+                openssl.WaitForExit();
+            }
+            panel.txt_company.Text = "Empresa de prueba";
+            panel.txt_cuit.Text = cuit;
+            panel.txt_cuit_afip.Text = cuit;
+            panel.txt_private_key.Text = key;
+            panel.txt_signer.Text = certificate;
         }
 
         public static string PrinterFile(string name)
