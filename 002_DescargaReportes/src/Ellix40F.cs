@@ -11,7 +11,7 @@ namespace DescargaReportes
 	 * Utiliza servicios por medio de fachada Ellix40F, donde estan llamados los diferentes metodos
 	 * de la impresora fiscal discriminados por operaciones
 	 **/
-	class Ellix40F
+	public class Ellix40F
 	{
 		// valor que se pasa a IFOpSend para esperar la respuesta de la impresora
 		const int IF_WAIT = 1;
@@ -500,7 +500,7 @@ namespace DescargaReportes
 				nombre_archivo = IFOpRetGet("NombreArchivo");
 
 				//se crea un directorio para cada generacion que se descarga
-				Directory.CreateDirectory("Descarga\\REPORTE " + primer_generacion);
+				Directory.CreateDirectory(Path.Combine("Descarga", "REPORTE " + primer_generacion));
 
 				//path hacia donde se descargara el txt con el reporte
 				string path = "Descarga\\REPORTE " + primer_generacion + "\\" + nombre_archivo;
@@ -605,7 +605,7 @@ namespace DescargaReportes
 				nombre_archivo = IFOpRetGet("NombreArchivo");
 
 				//se crea un directorio para cada generacion que se descarga
-				Directory.CreateDirectory("Descarga\\REPORTE " + primer_generacion);
+				Directory.CreateDirectory(Path.Combine("Descarga", "REPORTE " + primer_generacion));
 
 				//path hacia donde se descargara el txt con el reporte
 				String path = "Descarga\\REPORTE " + primer_generacion + "\\" + nombre_archivo;
@@ -845,7 +845,7 @@ namespace DescargaReportes
 								nombre_archivo = IFOpRetGet("NombreArchivo");
 
 								//se crea un directorio para cada generacion que se descarga
-								Directory.CreateDirectory("Descarga\\REPORTE " + primer_generacion);
+								Directory.CreateDirectory(Path.Combine("Descarga", "REPORTE " + primer_generacion));
 
 								//path hacia donde se descargara el txt con el reporte
 								String path = "Descarga\\REPORTE " + primer_generacion + "\\" + nombre_archivo;
@@ -951,7 +951,7 @@ namespace DescargaReportes
 				LineaTexto = IFOpRetGet("Datos");
 
 				// si no existe el archivo lo creo, sino le agrego
-				if (!File.Exists("Prueba.txt"))
+				if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Prueba.txt")))
 				{
 					CrearArchivoTXT(LineaTexto);
 				}
@@ -975,7 +975,7 @@ namespace DescargaReportes
 		private void CrearArchivoTXT(String LineaTexto)
 		{
 			String currentAppPath = AppDomain.CurrentDomain.BaseDirectory;
-			string path = currentAppPath + "\\Prueba.txt";
+			string path = Path.Combine(currentAppPath, "Prueba.txt");
 
 			using (StreamWriter writer = File.CreateText(path))
 			{
@@ -991,7 +991,7 @@ namespace DescargaReportes
 		private void AgregarLineaTexto(String LineaTexto)
 		{
 			String currentAppPath = AppDomain.CurrentDomain.BaseDirectory;
-			String path = currentAppPath + "\\Prueba.txt";
+			String path = Path.Combine(currentAppPath, "Prueba.txt");
 
 			// This text is always added, making the file longer over time
 			// if it is not deleted.
