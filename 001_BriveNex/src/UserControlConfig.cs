@@ -234,7 +234,7 @@ namespace BriveNex
             this.panel_settings.RowCount = 14;
             for (int row = 0; row < 13; row++)
             {
-                this.panel_settings.RowStyles.Add(new RowStyle(SizeType.Absolute, 27F));
+                this.panel_settings.RowStyles.Add(new RowStyle(SizeType.Absolute, 30F));
             }
             this.panel_settings.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
             this.panel_settings.Size = new System.Drawing.Size(1025, 361);
@@ -281,7 +281,8 @@ namespace BriveNex
             // btn_test_printer
             this.btn_test_printer.FlatStyle = FlatStyle.Flat;
             this.btn_test_printer.Name = "btn_test_printer";
-            this.btn_test_printer.Size = new System.Drawing.Size(160, 23);
+            this.btn_test_printer.Margin = new Padding(3, 1, 3, 1);
+            this.btn_test_printer.Size = new System.Drawing.Size(180, 28);
             this.btn_test_printer.TabIndex = 4;
             this.btn_test_printer.Text = "&Probar impresora";
             this.btn_test_printer.UseVisualStyleBackColor = true;
@@ -335,7 +336,8 @@ namespace BriveNex
             // btn_private_key
             this.btn_private_key.FlatStyle = FlatStyle.Flat;
             this.btn_private_key.Name = "btn_private_key";
-            this.btn_private_key.Size = new System.Drawing.Size(40, 21);
+            this.btn_private_key.Margin = new Padding(3, 1, 3, 1);
+            this.btn_private_key.Size = new System.Drawing.Size(44, 28);
             this.btn_private_key.TabIndex = 10;
             this.btn_private_key.Text = "...";
             this.btn_private_key.Click += new System.EventHandler(this.btn_private_key_Click);
@@ -351,7 +353,8 @@ namespace BriveNex
             // btn_signer
             this.btn_signer.FlatStyle = FlatStyle.Flat;
             this.btn_signer.Name = "btn_signer";
-            this.btn_signer.Size = new System.Drawing.Size(40, 21);
+            this.btn_signer.Margin = new Padding(3, 1, 3, 1);
+            this.btn_signer.Size = new System.Drawing.Size(44, 28);
             this.btn_signer.TabIndex = 12;
             this.btn_signer.Text = "...";
             this.btn_signer.Click += new System.EventHandler(this.btn_signer_Click);

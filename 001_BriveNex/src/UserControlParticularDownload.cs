@@ -80,7 +80,7 @@ namespace BriveNex
             this.panel_range.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 260F));
             this.panel_range.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 70F));
             this.panel_range.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 170F));
-            this.panel_range.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 70F));
+            this.panel_range.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 140F));
             this.panel_range.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             this.panel_range.Controls.Add(this.label_title, 0, 0);
             this.panel_range.Controls.Add(this.by_particular_z, 0, 1);
@@ -186,7 +186,7 @@ namespace BriveNex
             this.combo_month.DropDownStyle = ComboBoxStyle.DropDownList;
             this.combo_month.Margin = new Padding(6);
             this.combo_month.Name = "combo_month";
-            this.combo_month.Size = new System.Drawing.Size(110, 21);
+            this.combo_month.Size = new System.Drawing.Size(125, 21);
             this.combo_month.TabIndex = 8;
             // combo_year
             this.combo_year.DropDownStyle = ComboBoxStyle.DropDownList;
