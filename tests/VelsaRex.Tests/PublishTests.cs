@@ -93,5 +93,28 @@ namespace BriveNex.Tests
                 tooltip.Close();
             }
         }
+
+        [Fact]
+        public void SignInErrorFromWsaaIsRecordedWithItsMarker()
+        {
+            Model model = AppFolders.Fresh();
+            RegisterCuit("30000000007");
+            string report = AppFolders.PlaceReport(model.FolderDownload, "F8011", "30000000007", "011226", "071226", "20261208");
+            string wsaa = Environment.GetEnvironmentVariable("AFIP_WSAA_URL");
+            Environment.SetEnvironmentVariable("AFIP_WSAA_URL", null);
+            try
+            {
+                string error = "";
+                Assert.False(model.Publish(ref error));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AFIP_WSAA_URL", wsaa);
+            }
+
+            string recorded = new XmlSupport(report + ".xml").GetValue("publication_error_description");
+            Assert.Contains("Error 1320: Al ejecutar login wsaa", recorded);
+            Assert.Contains("PYTHON-WSAALOGIN-ERROR: falta la direcci", recorded);
+        }
     }
 }
