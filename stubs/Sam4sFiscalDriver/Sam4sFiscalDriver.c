@@ -682,7 +682,11 @@ static const struct { const char *name; int (*run)(void); } commands[] = {
     { "RecargoGeneral", cmd_ajuste }, { "OtroTributo", cmd_ajuste }, { "Pago", cmd_pago },
     { "SubtotalImpreso", cmd_subtotal }, { "SubtotalInfo", cmd_subtotal }, { "Cerrar", cmd_cerrar },
     { "Cancelar", cmd_cancelar }, { "Reimprimir", cmd_reimprimir }, { "AvanzarPapel", cmd_papel },
-    { "AbrirCajon", cmd_papel }, { "CortarPapel", cmd_papel }, { "Abrir", cmd_abrir },
+    { "AbrirCajon", cmd_papel }, { "CortarPapel", cmd_papel }, { "AbrirTique", cmd_abrir },
+    { "AbrirFactura", cmd_abrir }, { "AbrirNotaCredito", cmd_abrir }, { "AbrirNotaDebito", cmd_abrir },
+    { "AbrirTiqueNotaCredito", cmd_abrir }, { "AbrirRecibo", cmd_abrir }, { "AbrirReciboX", cmd_abrir },
+    { "AbrirPresupuesto", cmd_abrir }, { "AbrirDocGenerico", cmd_abrir }, { "AbrirRemitoR", cmd_abrir },
+    { "AbrirRemitoX", cmd_abrir },
 };
 
 #define COMMAND_COUNT (sizeof commands / sizeof commands[0])
@@ -723,17 +727,9 @@ int IFOpSend(int wait)
         last_ok = fail(1, "El puerto serie no está abierto");
         return 0;
     }
-    last_ok = fail(2, "Comando desconocido: %s", command);
-    for (size_t i = 0; i < COMMAND_COUNT; i++) {
-        size_t length = strlen(commands[i].name);
-        int prefix = commands[i].run == cmd_abrir;
-        if (prefix ? strncmp(command, commands[i].name, length) == 0 : strcmp(command, commands[i].name) == 0) {
-            last_error = 0;
-            snprintf(last_error_text, sizeof last_error_text, "Sin error");
-            last_ok = commands[i].run();
-            break;
-        }
-    }
+    size_t i = 0;
+    while (i < COMMAND_COUNT && strcmp(command, commands[i].name) != 0) { i++; }
+    last_ok = (i < COMMAND_COUNT) ? commands[i].run() : fail(2, "Comando desconocido: %s", command);
     if (!last_ok) { reply_count = 0; }
     save_state();
     return last_ok;
