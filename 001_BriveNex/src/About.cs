@@ -465,7 +465,7 @@ namespace BriveNex {
             this.label7.Cursor = Cursors.Hand;
             this.label7.Font = new Font("Lucida Console", 8.25F, FontStyle.Italic | FontStyle.Underline, GraphicsUnit.Point, ((byte)(0)));
             this.label7.Location = new Point(228, 8);
-            this.label7.Margin = new Padding(8);
+            this.label7.Margin = new Padding(8, 6, 8, 6);
             this.label7.Name = "label7";
             this.label7.Size = new Size(173, 11);
             this.label7.TabIndex = 21;
@@ -478,7 +478,7 @@ namespace BriveNex {
             this.label6.Cursor = Cursors.Hand;
             this.label6.Font = new Font("Lucida Console", 8.25F, FontStyle.Italic | FontStyle.Underline, GraphicsUnit.Point, ((byte)(0)));
             this.label6.Location = new Point(8, 8);
-            this.label6.Margin = new Padding(8);
+            this.label6.Margin = new Padding(8, 6, 8, 6);
             this.label6.Name = "label6";
             this.label6.Size = new Size(131, 11);
             this.label6.TabIndex = 20;

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using TestSupport;
 using Xunit;
 
@@ -66,6 +67,7 @@ namespace BriveNex.Tests
         {
             Model model = AppFolders.Fresh();
             string[] shown = null;
+            Control[] links = null;
 
             using (DialogCloser dialogs = new DialogCloser())
             using (WinFormMain form = new WinFormMain())
@@ -74,12 +76,19 @@ namespace BriveNex.Tests
                 dialogs.OnDialog = f =>
                 {
                     About about = f as About;
-                    if (about != null) { shown = new[] { about.txt_producto.Text, about.txt_version.Text, about.txt_dll_version.Text, about.txt_descarga.Text }; }
+                    if (about != null)
+                    {
+                        shown = new[] { about.txt_producto.Text, about.txt_version.Text, about.txt_dll_version.Text, about.txt_descarga.Text };
+                        links = new[] { about.Controls.Find("label6", true).Single(), about.Controls.Find("label7", true).Single() };
+                    }
                 };
                 form.btn_about.PerformClick();
             }
 
             Assert.Equal(new[] { "VelsaRex", Program.APP_VERSION, "MivolixFiscalInterface stand-in (stubs/) 1.0 - impresora simulada", model.FolderMyDocuments }, shown);
+            Assert.Equal(new[] { "Ver Manual de AFIP", "Ver Manual de aplicación" }, links.Select(l => l.Text));
+            // Each link is tall enough to draw its line (Mono draws nothing of a label that is cut).
+            Assert.All(links, l => Assert.True(l.Height >= l.PreferredSize.Height, l.Text + ": " + l.Height + " < " + l.PreferredSize.Height));
         }
     }
 }
