@@ -1,8 +1,8 @@
 /*
  * STAND-IN for the Sam4s fiscal printer's native driver Sam4sFiscalDriver.dll and the printer
  * itself (a device that can't be had here). Built into libSam4sFiscalDriver.so, which is what
- * DllImport("Sam4sFiscalDriver.dll") loads under Mono. It exports each function Ellix40F imports
- * and keeps a small simulated fiscal printer:
+ * DllImport("Sam4sFiscalDriver.dll") loads under Mono. It exports the functions Ellix40F's code
+ * calls (Mono resolves an import only when it is called) and keeps a small simulated fiscal printer:
  *   - IFOpBegin names a command and clears its parameters, the IFOpParam*Set calls keep them,
  *     IFOpSend runs it (non-zero on success, 0 on failure, then IFOpErrorGet/IFOpErrorDescGet
  *     tell why) and the IFOpRet*Get calls read the reply's fields ("" or 0 for a missing one).
@@ -41,7 +41,7 @@ typedef struct { int code, last; } counter;
 static field params[MAX_FIELDS], reply[MAX_FIELDS];
 static int param_count, reply_count;
 static char command[64];
-static int port_open, last_ok, last_error;
+static int port_open, last_error;
 static char last_error_text[600];
 
 /* the printer's memory, kept in estado.txt */
@@ -56,10 +56,8 @@ static totals day;
 static int z_downloaded;
 
 /* the document in course and the download in course */
-static int doc_code, doc_number, doc_fiscal, doc_credit, doc_items;
+static int doc_code, doc_number, doc_fiscal, doc_credit;
 static long doc_total, doc_vat, doc_other, doc_paid;
-static int last_doc_items;
-static long last_doc_total, last_doc_vat, last_doc_paid;
 static char *download_text;
 static size_t download_pos;
 static int download_generation, download_type;
@@ -502,14 +500,6 @@ static int cmd_contadores(void)
     return 1;
 }
 
-static int cmd_datos_contribuyente(void)
-{
-    ret("RazonSocial", "Contribuyente de prueba (stand-in)");
-    ret("CUIT", "30000000007");
-    ret("Responsabilidad", "I");
-    return 1;
-}
-
 static int cmd_accepted(void)
 {
     return 1;
@@ -541,7 +531,6 @@ static int cmd_abrir(void)
         doc_credit = kinds[i].credit;
         doc_number = counter_of(doc_code)->last + 1;
         doc_total = doc_vat = doc_other = doc_paid = 0;
-        doc_items = 0;
         print("========================================\n%s (%d) Nro. %08d", kinds[i].title, doc_code, doc_number);
         if (*param("ClienteRazonSocial1")) {
             print("Cliente: %s - %s %s - %s", param("ClienteRazonSocial1"), param("ClienteTipoDocumento"), param("ClienteNumeroDocumento"), param("ClienteDomicilio1"));
@@ -568,7 +557,6 @@ static int cmd_item(void)
     long vat = lround(amount * rate / (100.0 + rate));
     doc_total += amount;
     doc_vat += vat;
-    doc_items++;
     print("%-28.28s %7.3f x %9.2f  IVA %-5s %10.2f", param("Descripcion"), quantity, money(price), *vat_text ? vat_text : "-", money(amount));
     return 1;
 }
@@ -604,22 +592,10 @@ static int cmd_pago(void)
     return 1;
 }
 
-static void subtotal_reply(long total, long vat, long paid, int items)
-{
-    ret("Subtotal", "%.2f", money(total));
-    ret("MontoIVA", "%.2f", money(vat));
-    ret("MontoPagado", "%.2f", money(paid));
-    ret("CantidadItems", "%d", items);
-}
-
 static int cmd_subtotal(void)
 {
-    if (strcmp(command, "SubtotalImpreso") == 0) {
-        if (!needs_document()) { return 0; }
-        print("SUBTOTAL %32.2f", money(doc_total));
-    }
-    if (doc_code) { subtotal_reply(doc_total, doc_vat, doc_paid, doc_items); }
-    else { subtotal_reply(last_doc_total, last_doc_vat, last_doc_paid, last_doc_items); }
+    if (!needs_document()) { return 0; }
+    print("SUBTOTAL %32.2f", money(doc_total));
     return 1;
 }
 
@@ -635,10 +611,6 @@ static int cmd_cerrar(void)
     }
     print("Comprobante %d Nro. %08d cerrado", doc_code, doc_number);
     ret("Numero", "%d", doc_number);
-    last_doc_total = doc_total;
-    last_doc_vat = doc_vat;
-    last_doc_paid = doc_paid;
-    last_doc_items = doc_items;
     doc_code = 0;
     return 1;
 }
@@ -674,13 +646,13 @@ static const struct { const char *name; int (*run)(void); } commands[] = {
     { "ComenzarDescargaReporte", cmd_comenzar_descarga_reporte }, { "ComenzarDescargaEventLog", cmd_comenzar_descarga_event_log },
     { "DescargarBloque", cmd_descargar_bloque }, { "InfoZ", cmd_info_z }, { "CierreZ", cmd_cierre_z },
     { "InformeXDetallado", cmd_informe_x }, { "ESTADO", cmd_estado }, { "DocumentoEnCurso", cmd_documento_en_curso },
-    { "Contadores", cmd_contadores }, { "DatosContribuyente", cmd_datos_contribuyente },
+    { "Contadores", cmd_contadores }, { "DatosContribuyente", cmd_accepted },
     { "DatosTercero", cmd_accepted }, { "ComprobanteAsociado", cmd_accepted },
     { "ItemVenta", cmd_item }, { "ItemRetorno", cmd_item }, { "ItemBonificacion", cmd_item },
     { "ItemRetornoBonificacion", cmd_item }, { "ItemSena", cmd_item }, { "ItemRetornoSena", cmd_item },
     { "TextoFiscal", cmd_texto }, { "TextoNoFiscal", cmd_texto }, { "DescuentoGeneral", cmd_ajuste },
     { "RecargoGeneral", cmd_ajuste }, { "OtroTributo", cmd_ajuste }, { "Pago", cmd_pago },
-    { "SubtotalImpreso", cmd_subtotal }, { "SubtotalInfo", cmd_subtotal }, { "Cerrar", cmd_cerrar },
+    { "SubtotalImpreso", cmd_subtotal }, { "SubtotalInfo", cmd_accepted }, { "Cerrar", cmd_cerrar },
     { "Cancelar", cmd_cancelar }, { "Reimprimir", cmd_reimprimir }, { "AvanzarPapel", cmd_papel },
     { "AbrirCajon", cmd_papel }, { "CortarPapel", cmd_papel }, { "AbrirTique", cmd_abrir },
     { "AbrirFactura", cmd_abrir }, { "AbrirNotaCredito", cmd_abrir }, { "AbrirNotaDebito", cmd_abrir },
@@ -690,8 +662,6 @@ static const struct { const char *name; int (*run)(void); } commands[] = {
 };
 
 #define COMMAND_COUNT (sizeof commands / sizeof commands[0])
-
-static const char *states[] = { "PuertoAbierto", "DocumentoAbierto", "DescargaEnCurso" };
 
 /* ---- exported driver functions ---- */
 
@@ -723,29 +693,16 @@ int IFOpSend(int wait)
     reply_count = 0;
     last_error = 0;
     snprintf(last_error_text, sizeof last_error_text, "Sin error");
-    if (!port_open) {
-        last_ok = fail(1, "El puerto serie no está abierto");
-        return 0;
-    }
+    if (!port_open) { return fail(1, "El puerto serie no está abierto"); }
     size_t i = 0;
     while (i < COMMAND_COUNT && strcmp(command, commands[i].name) != 0) { i++; }
-    last_ok = (i < COMMAND_COUNT) ? commands[i].run() : fail(2, "Comando desconocido: %s", command);
-    if (!last_ok) { reply_count = 0; }
+    int ok = (i < COMMAND_COUNT) ? commands[i].run() : fail(2, "Comando desconocido: %s", command);
+    if (!ok) { reply_count = 0; }
     save_state();
-    return last_ok;
-}
-
-int IFOpWaitingIs(void) { return 0; }
-
-int IFOpAbort(void)
-{
-    command[0] = 0;
-    param_count = 0;
-    return 1;
+    return ok;
 }
 
 int IFOpParamSet(const char *name, const char *value) { set(params, &param_count, name, value); return 1; }
-const char *IFOpParamGet(const char *name) { return get(params, param_count, name); }
 
 int IFOpParamIntSet(const char *name, int value)
 {
@@ -754,8 +711,6 @@ int IFOpParamIntSet(const char *name, int value)
     return IFOpParamSet(name, text);
 }
 
-int IFOpParamIntGet(const char *name) { return atoi(IFOpParamGet(name)); }
-
 int IFOpParamFloatSet(const char *name, double value)
 {
     char text[64];
@@ -763,28 +718,10 @@ int IFOpParamFloatSet(const char *name, double value)
     return IFOpParamSet(name, text);
 }
 
-double IFOpParamFloatGet(const char *name) { return atof(IFOpParamGet(name)); }
-int IFOpParamBoolSet(const char *name, int value) { return IFOpParamSet(name, value ? "S" : "N"); }
-int IFOpParamBoolGet(const char *name) { return as_bool(IFOpParamGet(name)); }
-
-int IFOpCmdOkIs(void) { return last_ok; }
 int IFOpErrorGet(void) { return last_error; }
 const char *IFOpErrorDescGet(void) { return last_error_text; }
-
-int IFOpStateGet(const char *name)
-{
-    if (name && strcmp(name, states[0]) == 0) { return port_open; }
-    if (name && strcmp(name, states[1]) == 0) { return doc_code != 0; }
-    if (name && strcmp(name, states[2]) == 0) { return download_text != NULL; }
-    return 0;
-}
 
 const char *IFOpRetGet(const char *name) { return get(reply, reply_count, name); }
 int IFOpRetIntGet(const char *name) { return atoi(IFOpRetGet(name)); }
 double IFOpRetFloatGet(const char *name) { return atof(IFOpRetGet(name)); }
 int IFOpRetBoolGet(const char *name) { return as_bool(IFOpRetGet(name)); }
-
-const char *IFOpListGet(int index) { return index >= 0 && (size_t)index < COMMAND_COUNT ? commands[index].name : ""; }
-const char *IFOpParamListGet(int index) { return index >= 0 && index < param_count ? params[index].name : ""; }
-const char *IFOpRetListGet(int index) { return index >= 0 && index < reply_count ? reply[index].name : ""; }
-const char *IFOpStateListGet(int index) { return index >= 0 && index < 3 ? states[index] : ""; }
