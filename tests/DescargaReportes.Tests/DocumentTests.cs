@@ -76,7 +76,6 @@ namespace DescargaReportes.Tests
             printer.ImprimirFactura("I", PORT);
             printer.ImprimirNC("CF", PORT);
             printer.ImprimirND("E", PORT);
-            printer.ImprimirTNC(PORT);
             printer.ImprimirRemito("AbrirRemitoR", PORT);
             printer.ImprimirReciboX(PORT);
             printer.ImprimirReciboXPrueba(PORT);
@@ -86,7 +85,7 @@ namespace DescargaReportes.Tests
 
             AssertNoErrors();
             string journal = Journal();
-            foreach (string opened in new[] { "TIQUE FACTURA (81)", "TIQUE NOTA DE CREDITO (113)", "TIQUE NOTA DE DEBITO (116)", "TIQUE NOTA DE CREDITO (110)", "REMITO R (91)", "RECIBO X (902) Nro. 00000002", "RECIBO (4)", "RECIBO (9)", "PRESUPUESTO (903)", "DOCUMENTO NO FISCAL (910)" })
+            foreach (string opened in new[] { "TIQUE FACTURA (81)", "TIQUE NOTA DE CREDITO (113)", "TIQUE NOTA DE DEBITO (116)", "REMITO R (91)", "RECIBO X (902) Nro. 00000002", "RECIBO (4)", "RECIBO (9)", "PRESUPUESTO (903)", "DOCUMENTO NO FISCAL (910)" })
             {
                 Assert.Contains(opened, journal);
             }

@@ -42,7 +42,7 @@ namespace BriveNex.Tests
         [Theory]
         [InlineData("z", "  ( 0003 z - 0005 z )")]
         [InlineData("date", "2026/11/02 - 08 (noviembre)")]
-        [InlineData("week", "2024/02/22 - 29 (febrero)")]
+        [InlineData("week", "{0}/02/22 - 29 (febrero)")]
         public void CustomRangeReachesThePrinterAsTheRangeText(string mode, string period)
         {
             AppFolders.Fresh();
@@ -63,7 +63,9 @@ namespace BriveNex.Tests
                 range.dateTimePicker_To.Value = new DateTime(2026, 11, 8);
                 range.combo_day.SelectedIndex = 3;
                 range.combo_month.SelectedIndex = 1;
-                range.combo_year.Text = "2024";
+                // The year list is this year and the five before it: take its leap year.
+                string year = range.combo_year.Items.Cast<string>().First(y => DateTime.IsLeapYear(int.Parse(y)));
+                range.combo_year.Text = year;
                 range.by_particular_date.Checked = mode == "date";
                 range.by_afip_week.Checked = mode == "week";
                 form.btn_download.PerformClick();
@@ -71,7 +73,7 @@ namespace BriveNex.Tests
                 Assert.Equal("Descarga sastifactoria.", form.label_error_description.Text);
                 Assert.False(form.panel_download_custom.Visible);
                 Assert.Equal(2, form.list_downloaded.Items.Count);
-                Assert.Equal(period, form.list_downloaded.Items[0].SubItems[0].Text);
+                Assert.Equal(string.Format(period, year), form.list_downloaded.Items[0].SubItems[0].Text);
             }
         }
 
