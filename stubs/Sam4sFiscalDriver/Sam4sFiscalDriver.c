@@ -1,11 +1,15 @@
 /*
  * STAND-IN for the Sam4s fiscal printer's native driver Sam4sFiscalDriver.dll and the printer
  * itself (a device that can't be had here). Built into libSam4sFiscalDriver.so, which is what
- * DllImport("Sam4sFiscalDriver.dll") loads under Mono. It exports the functions Ellix40F's code
- * calls (Mono resolves an import only when it is called) and keeps a small simulated fiscal printer:
- *   - IFOpBegin names a command and clears its parameters, the IFOpParam*Set calls keep them,
- *     IFOpSend runs it (non-zero on success, 0 on failure, then IFOpErrorGet/IFOpErrorDescGet
- *     tell why) and the IFOpRet*Get calls read the reply's fields ("" or 0 for a missing one).
+ * DllImport("Sam4sFiscalDriver.dll") loads under Mono. It exports each function Ellix40F's public
+ * IFOp* and serial port methods call and keeps a small simulated fiscal printer:
+ *   - IFOpBegin names a command and clears its parameters, the IFOpParam*Set calls keep them and
+ *     the IFOpParam*Get calls read them back, IFOpSend runs it at once (non-zero on success, 0 on
+ *     failure, then IFOpErrorGet/IFOpErrorDescGet tell why; IFOpCmdOkIs repeats it, IFOpWaitingIs
+ *     is always 0), IFOpAbort drops it, and the IFOpRet*Get calls read the reply's fields ("" or 0
+ *     for a missing one). IFOpListGet, IFOpParamListGet and IFOpRetListGet name the known commands,
+ *     the parameters set and the reply's fields; IFOpStateGet/IFOpStateListGet the printer's states
+ *     (port open, document open, download in course).
  *   - One open document at a time with its lines and totals; documents are counted by type and
  *     printed on the journal (the printer's paper); CierreZ closes the day with the totals of the
  *     fiscal documents since the last closing and prepares that closing's reports (a generation).
@@ -41,7 +45,7 @@ typedef struct { int code, last; } counter;
 static field params[MAX_FIELDS], reply[MAX_FIELDS];
 static int param_count, reply_count;
 static char command[64];
-static int port_open, last_error;
+static int port_open, last_ok, last_error;
 static char last_error_text[600];
 
 /* the printer's memory, kept in estado.txt */
@@ -663,6 +667,8 @@ static const struct { const char *name; int (*run)(void); } commands[] = {
 
 #define COMMAND_COUNT (sizeof commands / sizeof commands[0])
 
+static const char *states[] = { "PuertoAbierto", "DocumentoAbierto", "DescargaEnCurso" };
+
 /* ---- exported driver functions ---- */
 
 int SerialPortOpen(int number)
@@ -693,16 +699,26 @@ int IFOpSend(int wait)
     reply_count = 0;
     last_error = 0;
     snprintf(last_error_text, sizeof last_error_text, "Sin error");
-    if (!port_open) { return fail(1, "El puerto serie no está abierto"); }
+    if (!port_open) { return last_ok = fail(1, "El puerto serie no está abierto"); }
     size_t i = 0;
     while (i < COMMAND_COUNT && strcmp(command, commands[i].name) != 0) { i++; }
-    int ok = (i < COMMAND_COUNT) ? commands[i].run() : fail(2, "Comando desconocido: %s", command);
-    if (!ok) { reply_count = 0; }
+    last_ok = (i < COMMAND_COUNT) ? commands[i].run() : fail(2, "Comando desconocido: %s", command);
+    if (!last_ok) { reply_count = 0; }
     save_state();
-    return ok;
+    return last_ok;
+}
+
+int IFOpWaitingIs(void) { return 0; }
+
+int IFOpAbort(void)
+{
+    command[0] = 0;
+    param_count = 0;
+    return 1;
 }
 
 int IFOpParamSet(const char *name, const char *value) { set(params, &param_count, name, value); return 1; }
+const char *IFOpParamGet(const char *name) { return get(params, param_count, name); }
 
 int IFOpParamIntSet(const char *name, int value)
 {
@@ -711,6 +727,8 @@ int IFOpParamIntSet(const char *name, int value)
     return IFOpParamSet(name, text);
 }
 
+int IFOpParamIntGet(const char *name) { return atoi(IFOpParamGet(name)); }
+
 int IFOpParamFloatSet(const char *name, double value)
 {
     char text[64];
@@ -718,10 +736,28 @@ int IFOpParamFloatSet(const char *name, double value)
     return IFOpParamSet(name, text);
 }
 
+double IFOpParamFloatGet(const char *name) { return atof(IFOpParamGet(name)); }
+int IFOpParamBoolSet(const char *name, int value) { return IFOpParamSet(name, value ? "S" : "N"); }
+int IFOpParamBoolGet(const char *name) { return as_bool(IFOpParamGet(name)); }
+
+int IFOpCmdOkIs(void) { return last_ok; }
 int IFOpErrorGet(void) { return last_error; }
 const char *IFOpErrorDescGet(void) { return last_error_text; }
+
+int IFOpStateGet(const char *name)
+{
+    if (name && strcmp(name, states[0]) == 0) { return port_open; }
+    if (name && strcmp(name, states[1]) == 0) { return doc_code != 0; }
+    if (name && strcmp(name, states[2]) == 0) { return download_text != NULL; }
+    return 0;
+}
 
 const char *IFOpRetGet(const char *name) { return get(reply, reply_count, name); }
 int IFOpRetIntGet(const char *name) { return atoi(IFOpRetGet(name)); }
 double IFOpRetFloatGet(const char *name) { return atof(IFOpRetGet(name)); }
 int IFOpRetBoolGet(const char *name) { return as_bool(IFOpRetGet(name)); }
+
+const char *IFOpListGet(int index) { return index >= 0 && (size_t)index < COMMAND_COUNT ? commands[index].name : ""; }
+const char *IFOpParamListGet(int index) { return index >= 0 && index < param_count ? params[index].name : ""; }
+const char *IFOpRetListGet(int index) { return index >= 0 && index < reply_count ? reply[index].name : ""; }
+const char *IFOpStateListGet(int index) { return index >= 0 && index < 3 ? states[index] : ""; }
