@@ -25,7 +25,6 @@ namespace DescargaReportes.Ejemplo
 
 			impresora.CerrarZ(puerto);
 
-			Directory.CreateDirectory("descargas");
 			impresora.DescargarReportesPendientes(puerto);
 			Console.WriteLine("Reportes descargados en descargas: " + Directory.GetFiles("descargas").Length);
 

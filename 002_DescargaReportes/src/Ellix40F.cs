@@ -298,6 +298,8 @@ namespace DescargaReportes
 			if (!ret)
 			{
 				MessageBox.Show("Error: no se pudo abrir el puerto serial COM" + comnum, "REVISAR COMUNICACION");
+				vFecha = DateTime.MinValue;
+				return;
 			}
 
 
@@ -309,6 +311,9 @@ namespace DescargaReportes
 			if (!ret)
 			{
 				cmd_error("FechaHora", this);
+				SerialPortClose();
+				vFecha = DateTime.MinValue;
+				return;
 			}
 
 			//Desde la impresora se recibe la fecha de forma DDMMAA y se la da de forma AA/MM/DD
@@ -392,10 +397,10 @@ namespace DescargaReportes
 
 					//path: ruta relativa dentro de la carpeta descargas
 					path = "descargas\\" + nombre_archivo;
-					// The relative path resolves against the process working directory. The
-					// "descargas" folder is not created here, so a missing folder makes the
-					// StreamWriter constructor throw. An existing file with the same name is
-					// overwritten.
+					// The relative path resolves against the process working directory, where the
+					// "descargas" folder is created when missing. An existing file with the same
+					// name is overwritten.
+					Directory.CreateDirectory("descargas");
 					escribirTXT = new StreamWriter(path);
 					cont_int = 1;
 					
@@ -465,7 +470,7 @@ namespace DescargaReportes
 			IFOpParamSet("ZFinal", vHastaZ);
 			int val_driv = IFOpSend(IF_WAIT);
 			//instancia la respuesta. IF_WAIT indica que espera hasta obtener una respuesta
-			if (IFOpSend(IF_WAIT) == 0)
+			if (val_driv == 0)
 			{
 				cmd_error("GenerarReportesPorZ", this);
 			}
@@ -533,6 +538,9 @@ namespace DescargaReportes
 				//como finalizado el proceso de descarga del txt lo cerramos
 				escribirTXT.Close();
 			}
+
+			//Cerramos el puerto serial para finalizar funcionalidad
+			SerialPortClose();
 		}//fin DescargarReportesxZ
 
 
@@ -568,10 +576,10 @@ namespace DescargaReportes
 			int num = IFOpSend(IF_WAIT);
 
 			//instancia la respuesta. IF_WAIT indica que espera hasta obtener una respuesta
-			if (IFOpSend(IF_WAIT) == 0)
+			if (num == 0)
 			{
 				cmd_error("GenerarReportesPorFecha", this);
-				// Returns here on a send failure and leaves the port open.
+				SerialPortClose();
 				return;
 			}
 			cant_generaciones = IFOpRetGet("NumeroGeneracion");
@@ -638,6 +646,9 @@ namespace DescargaReportes
 				//como finalizado el proceso de descarga del txt lo cerramos
 				escribirTXT.Close();
 			}
+
+			//Cerramos el puerto serial para finalizar funcionalidad
+			SerialPortClose();
 		}//fin DescargarReportesxfecha
 
 		/// <summary>
@@ -676,8 +687,9 @@ namespace DescargaReportes
 				{
 					int val_driv = IFOpErrorGet();              //me guardo el codigo error driver
 					MessageBox.Show(IFOpErrorDescGet());
-					// Returns on the first InfoZ failure without closing the port. Rows added
-					// before the failure stay in the list.
+					// Returns on the first InfoZ failure. Rows added before the failure stay in
+					// the list.
+					SerialPortClose();
 					return;
 				}
 
@@ -761,7 +773,7 @@ namespace DescargaReportes
 						{
 							val_driv = IFOpErrorGet();              //me guardo el codigo error driver
 							MessageBox.Show(IFOpErrorDescGet());
-							// Returns on an InfoZ failure without closing the port.
+							SerialPortClose();
 							return;
 						}
 						r_fechaPrimerZpendiente = IFOpRetGet("FechaApertura");                
@@ -800,10 +812,8 @@ namespace DescargaReportes
 					else
 						r_ultimoZpendiente = "No Hay Pendientes";
 
-					// Clears the first closing's time, not the last one's, whenever the last
-					// closing's time is empty.
 					if (r_horaUltimoZpendiente == "")
-						r_horaPrimerZpendiente = "";
+						r_horaUltimoZpendiente = " ";
 
 
 					MessageBox.Show("Descargas Pendientes:" + Environment.NewLine +
@@ -814,9 +824,9 @@ namespace DescargaReportes
 									"Cantidad generaciones pendientes: " + r_cantidadGeneracionesNoDescargadas.Trim() + Environment.NewLine +
 									"Primer generacion pendiente: " + r_primerGeneracionNoDescargada.Trim());
 
-					// The download is offered whenever the count text is not empty, so a count of
-					// "0" is still offered.
-					if (r_cantidadGeneracionesNoDescargadas != "")
+					// The download is offered only when there is a first pending generation, so a
+					// count of "0" is not offered.
+					if (r_primerGeneracionNoDescargada != "")
 					{
 						ret = !(DialogResult.OK == MessageBox.Show("Tiene Generaciones Pendientes, Descargar?", "GENERACION PENDIENTE", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk));
 						if (!ret)
@@ -902,7 +912,7 @@ namespace DescargaReportes
 		//publico para agregar nueva funcionalidad de descarga de reportes
 
 		//metodo para generar reportes por fecha
-		public bool DescargarReportesPorFecha(string ErrorDetalle = "")
+		public bool DescargarReportesPorFecha(ref string ErrorDetalle)
 		{
 			IFOpBegin("GenerarReportesPorFecha");
 
@@ -920,7 +930,7 @@ namespace DescargaReportes
 		}
 		
 		// metodo que descarga el reporte de eventos
-		public bool DescargarEventLog(string ErrorDetalle = "")
+		public bool DescargarEventLog(ref string ErrorDetalle)
 		{
 			IFOpBegin("ComenzarDescargaEventLog");
 			if (IFOpSend(IF_WAIT) == 0)

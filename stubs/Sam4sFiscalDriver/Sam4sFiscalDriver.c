@@ -246,25 +246,19 @@ static int pending_generations(void)
     return count;
 }
 
-/* A generation for the closings z_from to z_to: the pending one of that range, or a new one. */
+/* A new generation for the closings z_from to z_to, each time it is asked for. */
 static int generate(int z_from, int z_to)
 {
     if (z_from < 1 || z_from > z_to || z_to > last_z()) {
         return fail(6, "El rango no contiene cierres Z (hay cierres del 1 al %d)", last_z());
     }
-    generation *g = NULL;
-    for (int i = 0; i < generation_count && !g; i++) {
-        if (generations[i].read != 7 && generations[i].z_from == z_from && generations[i].z_to == z_to) { g = &generations[i]; }
-    }
-    if (!g) {
-        if (generation_count == MAX_GENERATIONS) { return fail(12, "Memoria de generaciones llena"); }
-        g = &generations[generation_count];
-        g->number = generation_count ? generations[generation_count - 1].number + 1 : 1;
-        g->z_from = z_from;
-        g->z_to = z_to;
-        g->read = 0;
-        generation_count++;
-    }
+    if (generation_count == MAX_GENERATIONS) { return fail(12, "Memoria de generaciones llena"); }
+    generation *g = &generations[generation_count];
+    g->number = generation_count ? generations[generation_count - 1].number + 1 : 1;
+    g->z_from = z_from;
+    g->z_to = z_to;
+    g->read = 0;
+    generation_count++;
     ret("NumeroGeneracion", "%d", g->number);
     return 1;
 }
@@ -312,7 +306,7 @@ static int cmd_fecha_hora(void)
 static int cmd_descargas_pendientes(void)
 {
     generation *g = pending_generation();
-    ret("CantidadGeneracionesNoDescargadas", g ? "%d" : "", pending_generations());
+    ret("CantidadGeneracionesNoDescargadas", "%d", pending_generations());
     ret("PrimerGeneracionNoDescargada", g ? "%d" : "", g ? g->number : 0);
     closing *first = closing_of(z_downloaded + 1), *last = closing_count ? &closings[closing_count - 1] : NULL;
     if (first && last) {

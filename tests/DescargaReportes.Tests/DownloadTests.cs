@@ -16,6 +16,10 @@ namespace DescargaReportes.Tests
 
             Assert.Equal(DateTime.Today, date);
             Assert.Empty(dialogs.Texts);
+
+            printer.FechaHora(PORT + 1, out date);
+            Assert.Equal(DateTime.MinValue, date);
+            Assert.Contains(dialogs.Texts, t => t.StartsWith("Error: no se pudo abrir el puerto serial COM2"));
         }
 
         [Fact]
@@ -66,23 +70,28 @@ namespace DescargaReportes.Tests
             printer.DescargarReportesPendientes(PORT);
 
             printer.DescargarReportesxZ(PORT, "1", "2");
+            Assert.Equal(0, printer.IFOpStateGet("PuertoAbierto"));
+            Assert.Contains(dialogs.Texts, t => t == "Numero de generacion: 3");
             string by_z = Path.Combine("Descarga", "REPORTE 3");
             Assert.Equal(3, Directory.GetFiles(by_z).Length);
             Assert.Contains("Z 0002", File.ReadAllText(Directory.GetFiles(by_z).First()));
 
             string today = DateTime.Today.ToString("dd/MM/yyyy");
             printer.DescargarReportesxFecha(PORT, today, today);
+            Assert.Equal(0, printer.IFOpStateGet("PuertoAbierto"));
             Assert.Equal(3, Directory.GetFiles(Path.Combine("Descarga", "REPORTE 4")).Length);
             Assert.Contains(dialogs.Texts, t => t == "Numero de generacion: 4");
             Assert.DoesNotContain(dialogs.Texts, t => t.StartsWith("Error"));
 
             printer.CerrarZ(PORT);
             Assert.NotEqual(0, printer.SerialPortOpen(PORT));
-            Assert.True(printer.DescargarReportesPorFecha());
+            string detail = "";
+            Assert.True(printer.DescargarReportesPorFecha(ref detail));
+            printer.SerialPortClose();
             printer.DescargarReportesPendientes(PORT);
             Assert.Equal(3, Directory.GetFiles("descargas", "REPORTE_G0005_*").Length);
             Assert.NotEqual(0, printer.SerialPortOpen(PORT));
-            Assert.False(printer.DescargarReportesPorFecha());
+            Assert.False(printer.DescargarReportesPorFecha(ref detail));
         }
 
         [Fact]
@@ -101,6 +110,7 @@ namespace DescargaReportes.Tests
             printer.Zpendientes(PORT, ref list, 2, 5);
             Assert.Equal(2, list.Items.Count);
             Assert.Contains("El cierre Z 3 no existe", dialogs.Texts);
+            Assert.Equal(0, printer.IFOpStateGet("PuertoAbierto"));
         }
 
         [Fact]
@@ -109,7 +119,8 @@ namespace DescargaReportes.Tests
             for (int i = 0; i < 4; i++) { printer.CerrarZ(PORT); }
             Assert.NotEqual(0, printer.SerialPortOpen(PORT));
 
-            Assert.True(printer.DescargarEventLog());
+            string detail = "";
+            Assert.True(printer.DescargarEventLog(ref detail));
 
             string[] log = File.ReadAllLines("Prueba.txt");
             Assert.Equal(10, log.Length);

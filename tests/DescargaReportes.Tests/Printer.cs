@@ -8,8 +8,8 @@ using Xunit;
 namespace DescargaReportes.Tests
 {
     /// <summary>
-    /// A fresh printer stand-in for each test, run from the test's output folder (which holds the
-    /// 'descargas' folder DescargarReportesPendientes expects), with its dialogs answered OK.
+    /// A fresh printer stand-in for each test, with its port closed, run from the test's output
+    /// folder without the folders the downloads write, with its dialogs answered OK.
     /// </summary>
     public abstract class Printer : IDisposable
     {
@@ -21,12 +21,12 @@ namespace DescargaReportes.Tests
         {
             string state = Environment.GetEnvironmentVariable("SAM4S_STUB_DIR");
             if (Directory.Exists(state)) { Directory.Delete(state, true); }
+            printer.SerialPortClose();
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string folder in new[] { "descargas", "Descarga" })
             {
                 if (Directory.Exists(folder)) { Directory.Delete(folder, true); }
             }
-            Directory.CreateDirectory("descargas");
             File.Delete("Prueba.txt");
         }
 
