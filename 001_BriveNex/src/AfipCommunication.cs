@@ -185,9 +185,10 @@ namespace BriveNex
             }
             return cuit_list;
         }
-        public void UpdateCuitInfo(CuitInfo info)
+        public bool UpdateCuitInfo(CuitInfo info)
         {
             XmlSupport xml_s = null;
+            bool saved = false;
             // Create support folder if not exists
             if (!Directory.Exists(_SETTING_XML_FOLDER_AFIP_COMMUNICATION))
             {
@@ -206,12 +207,12 @@ namespace BriveNex
             {
                 string xml_filename = Path.Combine(folder, "cuit_info.xml");
                 xml_s = new XmlSupport(xml_filename);
-                xml_s.SetValue("company", info.company);
-                xml_s.SetValue("cuit", info.cuit);
-                xml_s.SetValue("cuit_afip", info.cuit_afip);
-                xml_s.SetValue("private_key_file_name", info.private_key_file_name);
-                xml_s.SetValue("signer_file_name", info.signer_file_name);
-                xml_s.SetValue("folder", folder);
+                saved = xml_s.SetValue("company", info.company)
+                    & xml_s.SetValue("cuit", info.cuit)
+                    & xml_s.SetValue("cuit_afip", info.cuit_afip)
+                    & xml_s.SetValue("private_key_file_name", info.private_key_file_name)
+                    & xml_s.SetValue("signer_file_name", info.signer_file_name)
+                    & xml_s.SetValue("folder", folder);
             }
             catch { }
             xml_s = null;
@@ -221,6 +222,7 @@ namespace BriveNex
                 GC.WaitForPendingFinalizers();
             }
             catch { }
+            return saved;
         }
         public bool SetCUIT(string cuit, ref string cuit_to_AFIP)
         {

@@ -111,7 +111,10 @@ namespace BriveNex
                     info.cuit_afip = txt_cuit_afip.Text.Trim();
                     info.private_key_file_name = txt_private_key.Text.Trim();
                     info.signer_file_name = txt_signer.Text.Trim();
-                    _afip_communication(config).UpdateCuitInfo(info);
+                    if (!_afip_communication(config).UpdateCuitInfo(info))
+                    {
+                        MessageBox.Show("No se pudo guardar la información del CUIT " + info.cuit, "Configurar");
+                    }
                 }
             }
             catch (Exception ex)
