@@ -882,7 +882,7 @@ namespace BriveNex
 					// then you need add it.
 					// (see -> http://servicios.afip.gob.ar/Hidra/Utilitarios/certificados.asp)
 					//----------------------------------------
-					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 					ws = new AFIP_wsdl.PresentacionProcessorMTOMServiceClient();
 					DebugLog.Write("ws.upload");
 					tmp_transaction_number = ws.upload(token, sign, cuit, presentation);
@@ -937,6 +937,7 @@ namespace BriveNex
 			BinaryReader br = new BinaryReader(fs);
 			Int64 numBytes = new FileInfo(fileName).Length;
 			buff = br.ReadBytes((int)numBytes);
+			br.Close();
 			return buff;
 		}
 

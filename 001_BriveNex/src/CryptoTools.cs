@@ -18,7 +18,11 @@ namespace BriveNex
 			RSACryptoServiceProvider csp = new RSACryptoServiceProvider(2048);
 			string privKey = csp.ToXmlString(true);
 
-			StreamWriter s = System.IO.File.CreateText(@"c:\clave_privada.rsa");
+			// The key stays in the program's own AFIP folder, under the configured key file name.
+			XmlConfig config = new XmlConfig();
+			config.Load();
+			Directory.CreateDirectory(config._SETTING_XML_FOLDER_AFIP_COMMUNICATION);
+			StreamWriter s = System.IO.File.CreateText(Path.Combine(config._SETTING_XML_FOLDER_AFIP_COMMUNICATION, config._SETTING_XML_CUSTOMER_TRA_private_key_file_name));
 			s.Write(privKey);
 			s.Flush();
 			s.Close();
@@ -92,12 +96,7 @@ namespace BriveNex
 			string xml_info = "";
 			try
 			{
-				for (int i=0; i<signedCms.ContentInfo.Content.Length; i++)
-				{
-					Byte byte_it = signedCms.ContentInfo.Content[i];
-					char char_it = (char)byte_it;
-					xml_info += Convert.ToString(char_it);
-				}
+				xml_info = GetUTF8String(signedCms.ContentInfo.Content);
 			}
 			catch
 			{
@@ -121,7 +120,7 @@ namespace BriveNex
 			{
 				
 				var byteOrderMarkUtf8 = Encoding.UTF8.GetString(Encoding.UTF8.GetPreamble());
-				if (p.StartsWith(byteOrderMarkUtf8))
+				if (p.StartsWith(byteOrderMarkUtf8, StringComparison.Ordinal))
 				{
 					p = p.Remove(0, byteOrderMarkUtf8.Length);
 				}

@@ -441,9 +441,7 @@ namespace BriveNex
                 {
                     error_found = true;
                     _xml_metadata_create_log_error_description(to_upload_file_name, to_upload_full_name + ".xml", error_global, date + " " + time);
-                    // This early return skips _to_upload_end and the CancelPublish reset, so the
-                    // flag stays set for the next run.
-                    if (CancelPublish) { error_msg = error_global; return false; }
+                    if (CancelPublish) { error_msg = error_global; _to_upload_end(); CancelPublish = false; return false; }
                 }
 
                 request_result = false;
@@ -451,8 +449,12 @@ namespace BriveNex
                 if (request_result)
                 {
                     // On success the file leaves FolderDownload, so a later run won't upload it
-                    // again.
-                    _move_file_to_published_folder(to_upload_full_name, transaction_number, date);
+                    // again. If it can't be moved, it stays with the error in its .xml.
+                    if (!_move_file_to_published_folder(to_upload_full_name, transaction_number, date))
+                    {
+                        error_found = true;
+                        _xml_metadata_create_log_error_description(to_upload_file_name, to_upload_full_name + ".xml", "Presentado con transacción " + transaction_number + ", pero no se pudo mover a " + FolderPublished, date + " " + time);
+                    }
                     continue;
                 }
                 else
@@ -478,7 +480,8 @@ namespace BriveNex
 
             if (error_found)
             {
-                error_msg = "Hubieron algunos errores, por favor verificar!";
+                // A cancelled run keeps the error that stopped it.
+                if (!CancelPublish) { error_msg = "Hubieron algunos errores, por favor verificar!"; }
             }
             else
             {
@@ -721,11 +724,12 @@ namespace BriveNex
         }
         
         /// <summary>
-        /// Deletes the file's .xml and .txt, moves the .pem to FolderPublished, and writes a new
-        /// .xml there with the transaction number and date. The period is carried over from the old
-        /// .xml, which is read before it is deleted.
+        /// Moves the .pem to FolderPublished, deletes its .xml and .txt, and writes a new .xml there
+        /// with the transaction number and date. The period is carried over from the old .xml, which
+        /// is read before it is deleted. Returns false, with the .xml and .txt kept, when the move
+        /// fails.
         /// </summary>
-        private void _move_file_to_published_folder(string customer_file_full_name, string customer_file_transaction_number, string publication_date)
+        private bool _move_file_to_published_folder(string customer_file_full_name, string customer_file_transaction_number, string publication_date)
         {
             string transaction_number = ""; // Authentication
             string error_description = ""; // Authentication
@@ -745,6 +749,17 @@ namespace BriveNex
                 string file_authentication = customer_file_full_name + ".xml";
                 _xml_metadata_file_get_info(file_authentication, ref transaction_number, ref error_description, ref error_date_time, ref period);
 
+                // A name clash gets ".collision.random.<n>.pem" appended, e.g.
+                // "a.pem.collision.random.123.pem".
+                if (System.IO.File.Exists(to_file_name_full))
+                {
+                    Random r = new Random();
+                    int random_number = r.Next();
+                    to_file_name_full = to_file_name_full + ".collision.random." + random_number.ToString() + to_file_ext; 
+                }
+
+                System.IO.File.Move(customer_file_full_name, to_file_name_full);
+
                 try
                 {
                     System.IO.File.Delete(file_authentication);
@@ -763,23 +778,15 @@ namespace BriveNex
                 }
 
 
-                // A name clash gets ".collision.random.<n>.pem" appended, e.g.
-                // "a.pem.collision.random.123.pem".
-                if (System.IO.File.Exists(to_file_name_full))
-                {
-                    Random r = new Random();
-                    int random_number = r.Next();
-                    to_file_name_full = to_file_name_full + ".collision.random." + random_number.ToString() + to_file_ext; 
-                }
-
-                System.IO.File.Move(customer_file_full_name, to_file_name_full);
-
                 _xml_metadata_file_create(to_file_name, to_file_name_full + ".xml", customer_file_transaction_number, "", publication_date, period);
             }
             catch (System.Exception ex)
             {
                 DebugLog.Write("_move_file_to_published_folder() - FileFrom: " + customer_file_full_name + " - FileTo: " + to_file_name_full + " - Error: " + ex.Message);
+                return false;
             }
+
+            return true;
         }
     }
 }

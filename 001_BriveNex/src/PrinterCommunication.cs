@@ -16,7 +16,7 @@ namespace BriveNex
         {
             _port = port;
             // A missing or non-numeric baud rate falls back to 115200.
-            try { _baudrate = Convert.ToInt32(baudrate); }
+            try { _baudrate = int.Parse(baudrate); }
             catch { _baudrate = 115200; }
         }
 

@@ -58,8 +58,8 @@ namespace BriveNex
         }
 
         /// <summary>
-        /// Only fails if openssl can't be started. Its exit code isn't checked, so a failed decode
-        /// still returns true.
+        /// Fails if openssl can't be started or exits with an error, e.g. for a file that is not
+        /// signed data.
         /// </summary>
         static bool _decode_linux(string full_name_source, string full_name_target)
         {
@@ -73,6 +73,7 @@ namespace BriveNex
                 using (Process proc = Process.Start(psi))
                 {
                     proc.WaitForExit();
+                    if (proc.ExitCode != 0) { return false; }
                 }
             }
             catch (Exception e)
@@ -135,6 +136,8 @@ namespace BriveNex
                     consoleOutput = consoleOutput + Environment.NewLine + ret_value;
                     Console.WriteLine(ret_value);
                 }
+                proc.WaitForExit();
+                proc.Close();
             }
             catch (Exception e)
             {

@@ -854,6 +854,7 @@ namespace BriveNex
                 {
                     obj.Columns.Add("Presentado", 90);
                     obj.Columns.Add("Transacción", 90);
+                    obj.MouseUp -= Obj_MouseUp;
                     obj.MouseUp += Obj_MouseUp;
 
                 }
@@ -861,6 +862,7 @@ namespace BriveNex
                 {
                     obj.Columns.Add("Descargado", 90);
                     obj.Columns.Add("Información", 90);
+                    obj.MouseUp -= Obj_Download_MouseUp;
                     obj.MouseUp += Obj_Download_MouseUp;
                 }
 
@@ -1269,18 +1271,20 @@ namespace BriveNex
 
 
         /// <summary>
-        /// Decides from the period text whether submission is overdue. It takes the two characters
-        /// at index 5 as a day-like number and the text from index 8 as a Spanish month name,
-        /// matched case-insensitively. A name that matches no month leaves 0, which is below every
-        /// current month, so the row counts as overdue. Any parse error returns false.
+        /// Decides from the period text _build_period_download_to_show writes, e.g. "2024/03/05 -
+        /// 11 (marzo)", whether submission is overdue. It takes the year, the period's last day
+        /// and the Spanish month name in the parentheses, matched case-insensitively; months of
+        /// other years count from this year's. A name that matches no month leaves 0, which is
+        /// below every current month, so the row counts as overdue. Any parse error, as for a
+        /// range of closures, returns false.
         /// </summary>
         private bool _is_expired_submit(string period)
         {
             try
             {
-                string iday = period.Trim().Substring(0, 2);
-                string imonth = period.Trim().Substring(5, 2);
-                string imonth_description = period.Trim().Substring(8);
+                string iyear = period.Trim().Substring(0, 4);
+                string imonth = period.Trim().Substring(13, 2);
+                string imonth_description = period.Trim().Substring(16).Trim('(', ')');
 
                 int _imonth = 0;
                 if (imonth_description.ToUpper() == "Enero".ToUpper()) { _imonth = 1; }
@@ -1295,8 +1299,9 @@ namespace BriveNex
                 if (imonth_description.ToUpper() == "Octubre".ToUpper()) { _imonth = 10; }
                 if (imonth_description.ToUpper() == "Noviembre".ToUpper()) { _imonth = 11; }
                 if (imonth_description.ToUpper() == "Diciembre".ToUpper()) { _imonth = 12; }
+                _imonth += (Convert.ToInt32(iyear) - DateTime.Today.Year) * 12;
 
-                // An earlier month number than today's month is always reported as overdue.
+                // An earlier month is overdue; last month only after the 5th of this one.
                 if (_imonth < DateTime.Today.Month)
                 {
                     // Last month
@@ -1306,6 +1311,7 @@ namespace BriveNex
                         {
                             return true;
                         }
+                        return false;
                     }
                     // Another month
                     return true;

@@ -308,11 +308,11 @@ namespace BriveNex
 
                 //saving folders
                 StreamOut.WriteLine(" ");
-                StreamOut.WriteLine("  <folder_afip_communication>" + folder_afip_communication + "</folder_afip_communication>");
-                StreamOut.WriteLine("  <folder_reports_downloaded>" + folder_reports_downloaded + "</folder_reports_downloaded>");
-                StreamOut.WriteLine("  <folder_reports_downloaded_ctd>" + folder_reports_downloaded_ctd + "</folder_reports_downloaded_ctd>");
-                StreamOut.WriteLine("  <folder_reports_downloaded_tmp>" + folder_reports_downloaded_tmp + "</folder_reports_downloaded_tmp>");
-                StreamOut.WriteLine("  <folder_reports_submit>" + folder_reports_submit + "</folder_reports_submit>");
+                StreamOut.WriteLine("  <folder_afip_communication>" + System.Security.SecurityElement.Escape(folder_afip_communication) + "</folder_afip_communication>");
+                StreamOut.WriteLine("  <folder_reports_downloaded>" + System.Security.SecurityElement.Escape(folder_reports_downloaded) + "</folder_reports_downloaded>");
+                StreamOut.WriteLine("  <folder_reports_downloaded_ctd>" + System.Security.SecurityElement.Escape(folder_reports_downloaded_ctd) + "</folder_reports_downloaded_ctd>");
+                StreamOut.WriteLine("  <folder_reports_downloaded_tmp>" + System.Security.SecurityElement.Escape(folder_reports_downloaded_tmp) + "</folder_reports_downloaded_tmp>");
+                StreamOut.WriteLine("  <folder_reports_submit>" + System.Security.SecurityElement.Escape(folder_reports_submit) + "</folder_reports_submit>");
 
                 StreamOut.WriteLine(" ");
                 StreamOut.WriteLine("  <download_custom_periods>" + _SETTING_XML_DOWNLOAD_CUSTOMS_PERIODS + "</download_custom_periods>");
@@ -368,11 +368,11 @@ namespace BriveNex
             }
 
             // GetDirectoryName throws on an empty or malformed path. The catch treats that as
-            // having no folder part.
+            // having no folder part. A root has no parent folder and is kept as its own folder.
             string folder = "";
             try
             {
-                folder = Path.GetDirectoryName(folder_name);   // "/mnt/c/users/xxx/aaa/yyy/zzz"  
+                folder = Path.GetDirectoryName(folder_name) ?? folder_name;   // "/mnt/c/users/xxx/aaa/yyy/zzz"  
             }
             catch
             {

@@ -42,6 +42,9 @@ namespace BriveNex
                         case XmlNodeType.Element:
                             if (xml.Name == element)
                                 bFoundRecord = true;
+                            // An empty element such as <a/> has no EndElement of its own.
+                            if (xml.Name == element && xml.IsEmptyElement)
+                                goto case XmlNodeType.EndElement;
                             break;
 
                         case XmlNodeType.Text:
@@ -51,6 +54,7 @@ namespace BriveNex
 
                                 try
                                 {
+                                    xml.Close();
                                     xml = null;
                                     System.GC.Collect();
                                     System.GC.WaitForPendingFinalizers();
@@ -91,6 +95,7 @@ namespace BriveNex
 
             try
             {
+                if (xml != null) { xml.Close(); }
                 xml = null;
                 System.GC.Collect();
                 System.GC.WaitForPendingFinalizers();
@@ -156,10 +161,8 @@ namespace BriveNex
                     if (childNode.Name == element)
                     {
                         brtn = true;
-                        // InnerXml parses the value as markup, so text such as "<a>" becomes a
-                        // child element rather than escaped text. A value that does not parse
-                        // throws here.
-                        childNode.InnerXml = value;
+                        // The value is stored as text, escaped like AppendValue does.
+                        childNode.InnerText = value;
 
                         xmlDoc.Save(_xml_file);
                         break;

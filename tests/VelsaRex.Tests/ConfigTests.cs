@@ -49,6 +49,11 @@ namespace BriveNex.Tests
                 form.btn_config.PerformClick();
                 Assert.Equal("30000000007", panel.txt_cuit.Text);
                 Assert.EndsWith("30000000007.crt", panel.txt_signer.Text);
+                panel.txt_company.Text = "Pérez & Hijos <SRL>";
+                form.btn_config.PerformClick();
+
+                form.btn_config.PerformClick();
+                Assert.Equal("Pérez & Hijos <SRL>", panel.txt_company.Text);
                 form.btn_cancel.PerformClick();
                 Assert.True(form.panel_file_list.Visible);
                 Assert.False(form.panel_config.Visible);

@@ -136,6 +136,9 @@ namespace BriveNex.Tests
                 Assert.Contains("<tipo>" + Path.GetFileName(report).Substring(0, 5) + "</tipo>", decoded);
                 Assert.Contains("<cuit>30000000007</cuit>", decoded);
             }
+
+            string unsigned = AppFolders.PlaceReport(model.FolderDownload, "F8011", "30000000007", "011226", "071226", "20261208");
+            Assert.False(Tools.DecodePEMfile(unsigned, unsigned + ".decode.xml"));
         }
     }
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
 using TestSupport;
 using Xunit;
 
@@ -23,6 +27,27 @@ namespace BriveNex.Tests
                 Assert.Equal("2026/12/08", row.SubItems[2].Text);
                 Assert.Empty(form.list_published.Items);
                 Assert.Contains(dialogs.Texts, t => t.Contains("clave privada"));
+            }
+        }
+
+        [Fact]
+        public void OverdueRowsAreJudgedByTheYearAndMonthOfTheirPeriod()
+        {
+            Model model = AppFolders.Fresh();
+            DateTime today = DateTime.Today, last_year = today.AddYears(-1);
+            string downloaded = today.ToString("yyyyMMdd");
+            AppFolders.PlaceReport(model.FolderDownload, "F8011", "30000000007", today.ToString("01MMyy"), today.ToString("ddMMyy"), downloaded);
+            AppFolders.PlaceReport(model.FolderDownload, "F8012", "30000000007", last_year.ToString("01MMyy"), last_year.ToString("28MMyy"), downloaded);
+
+            using (DialogCloser dialogs = new DialogCloser())
+            using (WinFormMain form = new WinFormMain())
+            {
+                form.Show();
+
+                ListViewItem[] rows = form.list_downloaded.Items.Cast<ListViewItem>().ToArray();
+                Assert.NotEqual(Color.Red, rows.Single(r => r.SubItems[1].Text.StartsWith("F8011")).ForeColor);
+                Assert.Equal(Color.Red, rows.Single(r => r.SubItems[1].Text.StartsWith("F8012")).ForeColor);
+                Assert.Contains(dialogs.Texts, t => t.Contains("vencidos"));
             }
         }
     }

@@ -63,13 +63,18 @@ namespace BriveNex.Tests
             string unregistered = AppFolders.PlaceReport(model.FolderDownload, "F8011", "20111111112", "011226", "071226", "20261208");
             string empty = AppFolders.PlaceReport(model.FolderDownload, "F8012", "30000000007", "011226", "071226", "20261208");
             File.WriteAllText(empty, "");
+            // Presented, but a folder of the same name in Presentado stops the move.
+            string unmovable = AppFolders.PlaceReport(model.FolderDownload, "F8011", "30000000007", "011226", "071226", "20261208");
+            Directory.CreateDirectory(Path.Combine(model.FolderPublished, Path.GetFileName(unmovable)));
 
             string error = "";
             Assert.False(model.Publish(ref error));
 
             Assert.Equal("Hubieron algunos errores, por favor verificar!", error);
-            Assert.Equal(2, Directory.GetFiles(model.FolderDownload, "*.pem").Length);
+            Assert.Equal(3, Directory.GetFiles(model.FolderDownload, "*.pem").Length);
             Assert.Empty(Directory.GetFiles(model.FolderPublished));
+            Assert.True(File.Exists(unmovable + ".txt"));
+            Assert.Matches("Presentado con transacción [0-9]+, pero no se pudo mover", new XmlSupport(unmovable + ".xml").GetValue("publication_error_description"));
             string unregistered_error = new XmlSupport(unregistered + ".xml").GetValue("publication_error_description");
             Assert.Contains("20111111112 imposible de encontrar el CUIT", unregistered_error);
             string fault = new XmlSupport(empty + ".xml").GetValue("publication_error_description");
