@@ -1321,11 +1321,11 @@ namespace BriveNex
                     // Current month
                     if (_imonth == DateTime.Today.Month)
                     {
-                        // Compare
+                        // A period ending before the 13th, 20th or 27th is overdue from that day on
                         int iDay = DateTime.Today.Day;
-                        if (iDay == 13) { if (Convert.ToInt32(imonth) < 13) { return true; } }
-                        if (iDay == 20) { if (Convert.ToInt32(imonth) < 20) { return true; } }
-                        if (iDay == 27) { if (Convert.ToInt32(imonth) < 27) { return true; } }
+                        if (iDay >= 13) { if (Convert.ToInt32(imonth) < 13) { return true; } }
+                        if (iDay >= 20) { if (Convert.ToInt32(imonth) < 20) { return true; } }
+                        if (iDay >= 27) { if (Convert.ToInt32(imonth) < 27) { return true; } }
                     }
                 }
             }
