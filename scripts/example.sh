@@ -5,5 +5,5 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 export LANG=es_AR.UTF-8 MONO_IOMAP=all LD_LIBRARY_PATH=$PWD/build/lib
-cd 002_DescargaReportes/example/bin/Release/net48
+cd DescargaReportes/example/bin/Release/net48
 mono Ejemplo.exe "${1:-1}"

@@ -11,5 +11,5 @@ trap 'kill $! 2>/dev/null || true; rm -f "$port_file"' EXIT
 for _ in $(seq 50); do [ -s "$port_file" ] && break; sleep 0.2; done
 export AFIP_WSAA_URL=http://127.0.0.1:$(cat "$port_file")/ws/services/LoginCms
 export AFIP_PRESENTACION_URL=http://127.0.0.1:$(cat "$port_file")/setiws/webservices/uploadPresentacionService
-cd 001_BriveNex/bin/Release/net48
+cd BriveNex/bin/Release/net48
 mono VelsaRex.exe
