@@ -49,7 +49,7 @@ namespace BriveNex
 		}
 
 		public AfipCommunication(
-                string werbserver_production,
+                string webserver_production,
 				string folder_afip_communication,
 				string TRA_unique_id,
 				string TRA_private_key_file_name,
@@ -69,7 +69,7 @@ namespace BriveNex
             bool tmp_WEBSERVER_PRODUCTION;
             try
             {
-                tmp_WEBSERVER_PRODUCTION = System.Convert.ToBoolean(werbserver_production);
+                tmp_WEBSERVER_PRODUCTION = System.Convert.ToBoolean(webserver_production);
             }
             catch
             {
@@ -90,7 +90,7 @@ namespace BriveNex
 			}
 		}
 
-        public bool CUITsNeekKeys()
+        public bool CUITsNeedKeys()
         {
             List<CuitInfo> info_list = GetCuitInfoList();
             if (info_list == null)
@@ -440,9 +440,9 @@ namespace BriveNex
 				// Save the output
 				try
 				{
-					string file_toke_sign = Path.Combine(_SETTING_XML_CUSTOMER_CUIT_FOLDER, TOKEN_SIGN_FNAME);
+					string file_token_sign = Path.Combine(_SETTING_XML_CUSTOMER_CUIT_FOLDER, TOKEN_SIGN_FNAME);
 
-					using (StreamWriter writer = new StreamWriter(file_toke_sign))
+					using (StreamWriter writer = new StreamWriter(file_token_sign))
 					{
 						writer.Write(login_cms_out);
 						writer.Flush();

@@ -82,7 +82,7 @@ namespace BriveNex
             try
             {
                 AfipCommunication afcom = new AfipCommunication(xconf._SETTING_XML_AFIP_WEBSERVER_PRODUCTION, xconf._SETTING_XML_FOLDER_AFIP_COMMUNICATION, _AFIP_COMMUNICATION_TRA_unique_id, "", "", "", "");
-                return afcom.CUITsNeekKeys();
+                return afcom.CUITsNeedKeys();
             }
             catch
             {

@@ -231,7 +231,7 @@ namespace BriveNex
             _message(true, message_wait);
 
             // Get "from" and "to"
-            if (!_download_custrom_get_range(ref from, ref to))
+            if (!_download_custom_get_range(ref from, ref to))
             {
                 _message(false, "¡Mal formato de fecha! ( Desde: " + from + ") - ( Hasta: " + to + ")"); 
             }
@@ -408,7 +408,7 @@ namespace BriveNex
         /// Returns false on a parse error or when no option is checked. from and to are reset
         /// first, so a failure leaves them empty or partly filled.
         /// </summary>
-        private bool _download_custrom_get_range(ref string from, ref string to)
+        private bool _download_custom_get_range(ref string from, ref string to)
         {
             from = "";
             to = "";
@@ -580,7 +580,7 @@ namespace BriveNex
         }
 
 
-        private string _download_custrom_to()
+        private string _download_custom_to()
         {
             return "";
         }
@@ -799,7 +799,7 @@ namespace BriveNex
 
         private void _update_list_downloaded()
         {
-            _upate_list(this.list_downloaded, model.FolderDownload, false, ref this.ExpiratedSubmit);
+            _update_list(this.list_downloaded, model.FolderDownload, false, ref this.ExpiratedSubmit);
         }
 
 
@@ -807,7 +807,7 @@ namespace BriveNex
         {
             bool b_no_import = false; // no import
 
-            _upate_list(this.list_published, model.FolderPublished, true, ref b_no_import);
+            _update_list(this.list_published, model.FolderPublished, true, ref b_no_import);
         }
 
 
@@ -817,7 +817,7 @@ namespace BriveNex
         /// and then set to true if any listed row counts as overdue. Any exception is swallowed and
         /// leaves the list as filled so far.
         /// </summary>
-        private void _upate_list(ListView obj, string path, bool is_published, ref bool any_files_expired)
+        private void _update_list(ListView obj, string path, bool is_published, ref bool any_files_expired)
         {
             DirectoryInfo dir = null;
             FileInfo[] lst_files = null;
@@ -854,8 +854,8 @@ namespace BriveNex
                 {
                     obj.Columns.Add("Presentado", 90);
                     obj.Columns.Add("Transacción", 90);
-                    obj.MouseUp -= Obj_MouseUp;
-                    obj.MouseUp += Obj_MouseUp;
+                    obj.MouseUp -= Obj_Published_MouseUp;
+                    obj.MouseUp += Obj_Published_MouseUp;
 
                 }
                 else
@@ -936,17 +936,17 @@ namespace BriveNex
                     // Build tooltip
                     ListViewItem obj_item = new ListViewItem(row_record);
 
-                    string show_len_5 = "";
+                    string show_len_20 = "";
                     try
                     {
                         // The tooltip shows at most the first 20 characters. Math.Min keeps
                         // Substring within range for short texts.
-                        show_len_5 = publication_error_description.Substring(0, Math.Min(20, publication_error_description.Length));
+                        show_len_20 = publication_error_description.Substring(0, Math.Min(20, publication_error_description.Length));
                     }
                     catch { }
 
 
-                    obj_item.ToolTipText = "(Click Derecho)  " + show_len_5;
+                    obj_item.ToolTipText = "(Click Derecho)  " + show_len_20;
 
                     obj_item.ForeColor = System.Drawing.Color.Empty;
 
@@ -983,7 +983,7 @@ namespace BriveNex
         }
 
 
-        private void Obj_MouseUp(object sender, MouseEventArgs e)
+        private void Obj_Published_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
@@ -1072,7 +1072,7 @@ namespace BriveNex
             fly_menu_param_info = info;
 
             // Add events
-            mnu.Closed += ToolStripoMenuFly_Closed;
+            mnu.Closed += ToolStripMenuFly_Closed;
 
             mnu.Items.Add(menu_open_folder);
             mnu.Items.Add(menu_open_file);
@@ -1262,7 +1262,7 @@ namespace BriveNex
         /// <summary>
         /// Clears the open-menu flag so the next right click can show a menu.
         /// </summary>
-        private void ToolStripoMenuFly_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+        private void ToolStripMenuFly_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
             show_fly_menu_close();
         }

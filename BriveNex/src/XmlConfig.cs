@@ -238,8 +238,8 @@ namespace BriveNex
                 if (!File.Exists(_SETTING_MY_DOCUMENTS_MANUAL_FULLNAME))
                 {
                     //copy manual into mydocument folder
-                    string curren_manual_path_fullname = Path.Combine(_SETTING_CURRENT_PATH, _SETTING_MANUAL_FILE_NAME);
-                    System.IO.File.Copy(curren_manual_path_fullname, _SETTING_MY_DOCUMENTS_MANUAL_FULLNAME);
+                    string current_manual_path_fullname = Path.Combine(_SETTING_CURRENT_PATH, _SETTING_MANUAL_FILE_NAME);
+                    System.IO.File.Copy(current_manual_path_fullname, _SETTING_MY_DOCUMENTS_MANUAL_FULLNAME);
                 }
             }
             catch
