@@ -66,16 +66,14 @@ namespace BriveNex
 			_SETTING_XML_CUSTOMER_CUIT_TO_UPLOAD = cuit_to_upload;
 			_SETTING_XML_CUSTOMER_CUIT_FOLDER = Path.Combine(_SETTING_XML_FOLDER_AFIP_COMMUNICATION, cuit);
 
-            bool tmp_WEBSERVER_PRODUCTION;
             try
             {
-                tmp_WEBSERVER_PRODUCTION = System.Convert.ToBoolean(webserver_production);
+                _WEBSERVER_PRODUCTION = System.Convert.ToBoolean(webserver_production);
             }
             catch
             {
-                tmp_WEBSERVER_PRODUCTION = true;
+                _WEBSERVER_PRODUCTION = true;
             }
-            _WEBSERVER_PRODUCTION = tmp_WEBSERVER_PRODUCTION;
 
 			// Create the support folder if not exists
 			if (!Directory.Exists(_SETTING_XML_FOLDER_AFIP_COMMUNICATION))
@@ -472,7 +470,7 @@ namespace BriveNex
         {
             string result = "";
             string str_error = "";
-            string tra_out = "";;
+            string tra_out = "";
             string cmd_line = "python ./Tools/wsaalogin.py";
             cmd_line += "  ";
             cmd_line += "\"" + shell_escape_double_quoted(in0) + "\"";
@@ -482,16 +480,14 @@ namespace BriveNex
             {
                 str_error = "Error 1302: Al ejecutar login wsaa: " + cmd_line_log;
                 DebugLog.Write(str_error);
-                Exception ex = new Exception(str_error);
-                throw ex;
+                throw new Exception(str_error);
             }
             if (result.Contains("PYTHON-WSAALOGIN-ERROR"))
             {
                 str_error = "Error 1320: Al ejecutar login wsaa: Contiene texto 'PYTHON-WSAALOGIN-ERROR'" +
                     "Detalles: " + result;
                 DebugLog.Write(str_error);
-                Exception ex = new Exception(str_error);
-                throw ex;
+                throw new Exception(str_error);
             }
             else if (result.Contains("PYTHON-WSAALOGIN-OK"))
             {
@@ -508,8 +504,7 @@ namespace BriveNex
                 {
                     str_error = "Error 1330: Al ejecutar login wsaa: TAG del número de transacción mal calculado";
                     DebugLog.Write(str_error);
-                    Exception ex = new Exception(str_error);
-                    throw ex;
+                    throw new Exception(str_error);
                 }
                 return tra_out;
             }
@@ -517,8 +512,7 @@ namespace BriveNex
             {
                 str_error = "Error 1340: Al ejecutar login wsaa: Punto nunca alcanzable. Consola: " + result;
                 DebugLog.Write(str_error);
-                Exception ex = new Exception(str_error);
-                throw ex;
+                throw new Exception(str_error);
             }
         }
         
@@ -650,8 +644,7 @@ namespace BriveNex
 			{
 				string str_error = "Error 902: Al firmar TRA con Openssl. Comando: " + cmd_line;
 				DebugLog.Write(str_error);
-				Exception ex = new Exception(str_error);
-				throw ex;
+				throw new Exception(str_error);
 			}
 
 			// Convert to Base64
@@ -664,8 +657,7 @@ namespace BriveNex
 			{
 				string str_error = "Error 912: Al firmar TRA con Openssl. Comando: " + cmd_line;
 				DebugLog.Write(str_error);
-				Exception ex = new Exception(str_error);
-				throw ex;
+				throw new Exception(str_error);
 			}
 		}
 		private void sign_TRA_windows()
@@ -698,8 +690,7 @@ namespace BriveNex
 				{
 					string str_error = "Error: Al firmar TRA. (signed.ComputeSignature). Message: " + sig_ex.Message;
 					DebugLog.Write(str_error);
-					Exception ex = new Exception(str_error);
-					throw ex;
+					throw new Exception(str_error);
 				}
 				// encode the file to base64strong
 				string base64encoded = Convert.ToBase64String(signed.Encode());

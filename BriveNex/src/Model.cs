@@ -428,10 +428,8 @@ namespace BriveNex
 
                 // Date as yyyy/MM/dd, e.g. "2024/03/07"; it is stored as publication_date and used
                 // as the error log stamp.
-                string date = " " + DateTime.Today.Year.ToString("D4") + "/" + DateTime.Today.Month.ToString("D2") + "/" + DateTime.Today.Day.ToString("D2");
-                date = date.Trim();
-                string time = " " + DateTime.Now.ToString("HH:mm:ss");
-                time = time.Trim();
+                string date = DateTime.Today.Year.ToString("D4") + "/" + DateTime.Today.Month.ToString("D2") + "/" + DateTime.Today.Day.ToString("D2");
+                string time = DateTime.Now.ToString("HH:mm:ss");
 
 
                 // A TRA failure is logged but, unless cancelled, the upload is still attempted
@@ -564,28 +562,16 @@ namespace BriveNex
         }
 
         /// <summary>
-        /// Reads the CUIT at characters 6 to 16 of the given string (11 characters). It is called
-        /// with the bare file name, e.g. "F8011_20123456789_..." gives "20123456789". Returns ""
-        /// when the string is too short.
+        /// Reads the CUIT at characters 6 to 16 of the bare file name (11 characters), e.g.
+        /// "F8011_20123456789_..." gives "20123456789". Returns "" when the name is too short.
         /// </summary>
-        private string _to_upload_get_cuit_by_filename(string file_full_name)
+        private string _to_upload_get_cuit_by_filename(string file_name)
         {
-            string to_file_name = "";
-
-            try
-            {
-                to_file_name = System.IO.Path.GetFileName(file_full_name);
-            }
-            catch
-            {
-                to_file_name = "";
-            }
-
-            if (file_full_name.Trim() == "") { return ""; }
+            if (file_name.Trim() == "") { return ""; }
             
             try
             {
-                return file_full_name.Substring(6, 11).Trim();
+                return file_name.Substring(6, 11).Trim();
             }
             catch(System.Exception)
             {

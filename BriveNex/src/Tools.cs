@@ -152,7 +152,6 @@ namespace BriveNex
             // every line is prefixed by one.
             byte[] unicode = Encoding.UTF8.GetBytes(consoleOutput);
             byte[] ascii = Encoding.Convert(Encoding.UTF8, Encoding.ASCII, unicode);
-            consoleOutput = "";
             consoleOutput = Encoding.ASCII.GetString(ascii);
 
             return true;

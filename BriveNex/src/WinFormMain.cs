@@ -840,7 +840,7 @@ namespace BriveNex
                 {
                     try
                     {
-                        obj.Font = new System.Drawing.Font("Ubuntu Mono", (float)9.75, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)(0));
+                        obj.Font = new System.Drawing.Font("Ubuntu Mono", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)(0));
                     }
                     catch
                     {

@@ -219,7 +219,7 @@ namespace BriveNex
             // _corrects_path resolves relative folder settings against this directory, and the
             // manual is copied from here.
             _SETTING_CURRENT_PATH = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
-            _SETTING_MY_DOCUMENTS_PATH = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), app_name));
+            _SETTING_MY_DOCUMENTS_PATH = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), app_name);
             _SETTING_XML_FILE_NAME = app_name + ".xml";
             _SETTING_XML_FILE_NAME = Path.Combine(_SETTING_MY_DOCUMENTS_PATH, _SETTING_XML_FILE_NAME);
 

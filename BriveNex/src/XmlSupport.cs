@@ -156,8 +156,6 @@ namespace BriveNex
                 appSettingsNode = xmlDoc.SelectSingleNode(_MAIN_NODE_XML);
                 foreach (XmlNode childNode in appSettingsNode)
                 {
-
-                    String elementrought = childNode.Name.ToString();
                     if (childNode.Name == element)
                     {
                         brtn = true;

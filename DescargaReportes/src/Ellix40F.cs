@@ -267,7 +267,7 @@ namespace DescargaReportes
 				dia = fecha.Substring(0, 2);
 				mes = fecha.Substring(2, 2);
 				ano = fecha.Substring(4, 2);
-				return fecha = ano + "/" + mes + "/" + dia;
+				return ano + "/" + mes + "/" + dia;
 
 			}
 		}
@@ -281,7 +281,7 @@ namespace DescargaReportes
 			mm = hora.Substring(2, 2);
 			ss = hora.Substring(4, 2);
 
-			return hora = hh + ":" + mm + ":" + ss;
+			return hh + ":" + mm + ":" + ss;
 		}
 
 
