@@ -208,7 +208,7 @@ namespace BriveNex
             panel_file_list.Hide();
             panel_base.Refresh();
 
-            btn_download.Text = "&Descargar";
+            btn_download.Text = _BUTTON_DOWNLOAD_LABEL_DOWNLOAD;
 
             // Disable var buttons
             btn_config.Enabled = false;
