@@ -1731,8 +1731,7 @@ namespace BriveNex
 
         /// <summary>
         /// Reloads the form icon, re-enables the form and calls both Activate and Focus, so the
-        /// window regains focus after dialogs, processes or menus. The code's own comment says
-        /// Linux needs both.
+        /// window regains focus after dialogs, processes or menus. Linux needs both.
         /// </summary>
         private void _compatibilityWithMonoLinux_ActiveThisForm_AfterOtherActivity()
         {

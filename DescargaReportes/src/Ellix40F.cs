@@ -376,8 +376,7 @@ namespace DescargaReportes
 					break;
 				}
 
-				// Report types are 1, 2 and 3, in the order given in the comment below. Each type
-				// produces its own file, named by the printer.
+				// Report types are 1, 2 and 3. Each type produces its own file, named by the printer.
 				for (no_tipo = 1; no_tipo <= 3; no_tipo++)
 				{
 					//------>
@@ -990,7 +989,6 @@ namespace DescargaReportes
 			using (StreamWriter writer = File.CreateText(path))
 			{
 				writer.WriteLine(LineaTexto);
-				// Close inside using is redundant, because Dispose also closes the writer.
 				writer.Close();
 			}
 		}
@@ -1382,8 +1380,7 @@ namespace DescargaReportes
 				//realiza el comando ItemVenta
 				IFOpBegin("ItemVenta");
 				IFOpParamSet("Descripcion", "Item de prueba 1");
-				// Quantity 3 at a unit price of 1.2345. The comment below expects the printer to
-				// round the price to 1.23.
+				// Quantity 3 at a unit price of 1.2345.
 				IFOpParamFloatSet("Cantidad", 3);
 				//se le pasa a la impresora double 1.2345 para que lo redondee a 1.23
 				IFOpParamFloatSet("Precio", 1.2345);
@@ -1563,8 +1560,7 @@ namespace DescargaReportes
 				//La descripcion queda en blanco porque del codigo tipo de tributo
 				//ya viene su descripcion
 				IFOpParamIntSet("CodigoTipo", 7);
-				// Other tax of type 7 with an amount of 5. As the comment above says, the
-				// description comes from the type code.
+				// Other tax of type 7 with an amount of 5.
 				IFOpParamFloatSet("Monto", 5);
 				//instancia la respuesta. IF_WAIT indica que espera hasta obtener una respuesta
 				ret = (IFOpSend(IF_WAIT) != 0);
@@ -1582,8 +1578,7 @@ namespace DescargaReportes
 				IFOpParamFloatSet("Monto", 50);
 				//instancia la respuesta. IF_WAIT indica que espera hasta obtener una respuesta
 				IFOpParamIntSet("CodigoTipo", 8); //tipo de pago pesos
-				// Type 8 is pesos according to the inline comment. The payment is 50, a fixed
-				// amount, not the invoice total.
+				// The payment is 50, a fixed amount, not the invoice total.
 				ret = (IFOpSend(IF_WAIT) != 0);
 				if (!ret)                  //si da error 
 				{
@@ -1771,7 +1766,7 @@ namespace DescargaReportes
 
 
 		/// <summary>
-		/// Reads the last number for document type 902, which the inline comment calls X receipts.
+		/// Reads the last number for document type 902, X receipts.
 		/// It returns "0" on error. The port is not opened or closed here, so the caller must
 		/// manage it.
 		/// </summary>
